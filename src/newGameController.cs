@@ -46,6 +46,7 @@ public class newGameController : MonoBehaviour
 
 	void Awake(){
 		Time.timeScale = 1;
+		enemy = GameObject.Find ("Player2");
 		if(GameObject.Find("GameModeController")){ //GETTING GAME MODE
 			gameMode = GameObject.Find ("GameModeController");
 			if(gameMode.GetComponent<GameModeControllerScript> ().singlePlayer == true){
@@ -77,6 +78,13 @@ public class newGameController : MonoBehaviour
 		if(ball.GetComponent<Rigidbody2D>().velocity.magnitude < 10){ //BALL MUST GO BACK TO GREEN IF IT LOSES SPEED
 			ballStatus = "green";
 			ball.GetComponent<SpriteRenderer>().sprite = ballGreenSprite;
+		}
+	}
+
+	void OnCollisionEnter2D (Collision2D col){
+		if(col.gameObject.tag == "Ball"){
+			ballSpeed = ball.GetComponent<Rigidbody2D> ().velocity.magnitude;
+			LoseHealth();
 		}
 	}
 
