@@ -71,10 +71,10 @@ public static class Game
 	{
 		if (Host.ended)
 			return "the game has quit";
-		var mode = GameObject.Find("GameModeController")?.GetComponent<GameModeControllerScript>();
 		switch (Application.loadedLevel)
 		{
 			case 0:
+				var mode = GameObject.Find("GameModeController")?.GetComponent<GameModeControllerScript>();
 				string panel = new[] { "MainPanel", "ModePanel", "DifficultyPanel" }.FirstOrDefault(name => GameObject.Find(name));
 				string chosen = mode == null ? "none" : mode.twoPlayers ? "two players" : !mode.singlePlayer ? "none"
 					: "single player" + (mode.easy ? " easy" : mode.medium ? " medium" : mode.hard ? " hard" : "");

@@ -117,13 +117,14 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			var colliders = Host.Components<Collider2D>();
+			var statics = colliders.Where(s => s.body == null && !s.isTrigger).ToList();
 			foreach (var body in Host.Components<Rigidbody2D>())
 			{
 				body.velocity.y -= 9.81f * body.gravityScale * Time.fixedStep;
 				body.velocity = body.velocity * Math.Max(0, 1 - body.drag * Time.fixedStep);
 				body.transform.position += (Vector3)(body.velocity * Time.fixedStep);
 				foreach (var c in colliders.Where(c => c.body == body && !c.isTrigger))
-					foreach (var s in colliders.Where(s => s.body == null && !s.isTrigger))
+					foreach (var s in statics)
 					{
 						var o = c.Overlap(s);
 						if (o.x <= 0 || o.y <= 0) continue;
