@@ -91,7 +91,8 @@ public class GameController : MonoBehaviour
 		// The upper bound of Random.Range is exclusive here, so the array needs at least one
 		// sprite.
 		background.sprite = backgroundSprites[Random.Range(0, backgroundSprites.Length)];
-		if(this.name == "Player2"){ //SETTING PLAYER 2's CONTROLS
+		// Unless Awake cleared them, as in single player, where the AI plays Player2.
+		if(this.name == "Player2" && jumpButton != null){ //SETTING PLAYER 2's CONTROLS
 			jumpButton = "JumpP2";
 			horizontalCtrl = "HorizontalP2";
 			counterButton = "ActionP2";
@@ -105,7 +106,12 @@ public class GameController : MonoBehaviour
 		if (Input.GetButtonDown(jumpButton) && grounded) { //BE CAREFUL WITH UPDATE & FIXEDUPDATE (INPUT RELIABLE ON UPDATE)
 			jump = true;
 		}
-		if(gameMode.GetComponent<GameModeControllerScript> ().hard == true && gameMode.GetComponent<GameModeControllerScript> ().singlePlayer == true){
+		// Caught per frame here and consumed by the next physics step, as the jump is; not while
+		// paused, when no physics step runs.
+		if (Input.GetButtonDown(counterButton) && !pausePanel.activeSelf) {
+			counter = true;
+		}
+		if(gameMode && gameMode.GetComponent<GameModeControllerScript> ().hard == true && gameMode.GetComponent<GameModeControllerScript> ().singlePlayer == true){
 			// Once switched, the aggressive AI stays on while the other three remain disabled.
 			if(enemy.GetComponent<GameController>().health == 10) { //ENEMY2 CHANGE TO AGRESSIVE IF HE'S GOING TO LOSE
                 enemy.GetComponent<EnemyAgressiveAI> ().enabled = true;
@@ -178,7 +184,7 @@ public class GameController : MonoBehaviour
 		if(Mathf.Abs (rigidb.velocity.x) > maxSpeed)
 			rigidb.velocity = new Vector2(Mathf.Sign(rigidb.velocity.x) * maxSpeed, rigidb.velocity.y);
 
-		if(Input.GetButtonDown(counterButton) && canHit){ //CLASH
+		if(counter && canHit){ //CLASH
 			this.GetComponent<Animator>().SetTrigger("Punch");
 			// The punch always animates and starts the 0.5 s cooldown. The ball is countered only
 			// inside the trigger radius and in front.
@@ -188,6 +194,7 @@ public class GameController : MonoBehaviour
 			}
 			StartCoroutine("Wait");
 		}
+		counter = false;
 
 		// Jump starts true, so one jump impulse is applied on the first physics step.
 		if(jump){

@@ -10,6 +10,9 @@ public class VolumeScript : MonoBehaviour {
 	void Awake(){ //OPTIONS MENU HAS THE SIZE ADJUSTED TO THE CURRENT VOLUME
 		// Persists so the volume setting carries across scenes.
 		DontDestroyOnLoad (this.gameObject);
+		// One at a time: the copy from an earlier visit goes, so its old slider no longer sets the volume.
+		if(volumeScriptInstance) Destroy (volumeScriptInstance.gameObject);
+		volumeScriptInstance = this;
 		// Starts the slider at the current volume, so opening options doesn't reset it.
 		volumeSlider.value = AudioListener.volume;
 	}

@@ -63,7 +63,7 @@ public class newGameController : MonoBehaviour
 
 	void Update(){
 		// At 10 health or below the enemy moves to aggressive AI, with no way back.
-		if(gameMode.GetComponent<GameModeControllerScript> ().singlePlayer == true && enemy.GetComponent<GameController>().health <= 10) { //ENEMY2 CHANGE TO AGRESSIVE IF HE'S GOING TO LOSE
+		if(gameMode && gameMode.GetComponent<GameModeControllerScript> ().singlePlayer == true && enemy.GetComponent<GameController>().health <= 10) { //ENEMY2 CHANGE TO AGRESSIVE IF HE'S GOING TO LOSE
 			enemy.GetComponent<EnemyAgressiveAI> ().enabled = true;
 			enemy.GetComponent<EnemyAI> ().enabled = false;
 		}

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -68,9 +70,20 @@ public class JobTests
 			var player = Player(2);
 			var ai = new MonoBehaviour[] { player.GetComponent<EnemyAIEasy>(), player.GetComponent<EnemyAIMedium>(), player.GetComponent<EnemyAI>(), player.GetComponent<EnemyAgressiveAI>() };
 			Assert.Equal(expected, ai.SingleOrDefault(m => m.enabled)?.GetType().Name);
-			Assert.Equal("HorizontalP2", player.horizontalCtrl);
+			Assert.Equal(expected == null ? "HorizontalP2" : null, player.horizontalCtrl);
 			Assert.Contains(player.background.sprite, player.backgroundSprites);
 		}
+		// With no mode controller, as the arena allows, both controllers' Updates run clean.
+		var controller = GameObject.Find("GameModeController");
+		controller.SetActive(false);
+		Host.Load(1);
+		Player(1).gameObject.AddComponent<newGameController>().ball = Ball;
+		TextWriter stderr = Console.Error, errors = new StringWriter();
+		Console.SetError(errors);
+		Game.Run("wait 1");
+		Console.SetError(stderr);
+		controller.SetActive(true);
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]
@@ -99,7 +112,9 @@ public class JobTests
 		Game.Run("key D 20");
 		var ball = Ball.GetComponent<Rigidbody2D>();
 		ball.velocity = new Vector2(-100, 0);
-		Game.Run("key Space");
+		Time.timeScale = 0.5f; // the press comes in a frame with no physics step
+		Game.Run("key Space 2");
+		Time.timeScale = 1;
 		Assert.Equal("blue", Ball.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(Ball.GetComponent<AudioSource>().isPlaying);
 		Assert.True(ball.velocity.x > 0);
@@ -117,7 +132,7 @@ public class JobTests
 		Game.Run("wait 30");
 		Place(Player(1), -1, 1);
 		Game.Run("wait 1");
-		Game.Run("key Space");
+		Game.Run("key Space 2");
 		Assert.Equal("green", Ball.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Equal(0, Ball.GetComponent<Rigidbody2D>().velocity.x);
 	}
@@ -221,6 +236,8 @@ public class JobTests
 		Assert.Equal(0.7f, AudioListener.volume);
 		Game.Run("click VolumeSlider onClick");
 		Assert.Equal(0, Application.loadedLevel);
+		Game.Run("click Canvas optionsMenu");
+		Assert.Single(Host.objects, g => g.name == "VolumeSlider");
 	}
 
 	[Fact]
