@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs of design.md, each through the example's scenes and commands on one shared engine, as
+// What a player does, each through the example's scenes and commands on one shared engine, as
 // the game keeps static state across scenes. The tests of one class run one at a time.
-public class JobTests
+public class GameTests
 {
 	static GameController Player(int number) { return Host.Find("Player" + number).GetComponent<GameController>(); }
 
